@@ -80,7 +80,7 @@ public class MagenetDoteUser : MonoBehaviour
             if (highscore >= PlayerPrefs.GetInt("highscore"))
             {
                 PlayerPrefs.SetInt("highscore", highscore);
-                highscoreText.text = PlayerPrefs.GetInt("highscore").ToString();
+                highscoreText.text = "High : " + PlayerPrefs.GetInt("highscore").ToString();
             }
             
         }
