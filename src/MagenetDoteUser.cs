@@ -1,4 +1,3 @@
-using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -39,7 +38,6 @@ public class MagenetDoteUser : MonoBehaviour
                 GetComponent<Rigidbody2D>().velocity = new Vector3(-15, 0);
                 rand = 1;
                 GameManger.PlaySound("tuke");
-                Thread.Sleep(100);
                 // A point counts only when the tap comes while the dot is at the right side (x at
                 // least 2.18) and sends it back left. The other branch mirrors this at the left
                 // side.
@@ -53,7 +51,6 @@ public class MagenetDoteUser : MonoBehaviour
                 GetComponent<Rigidbody2D>().velocity = new Vector3(15, 0);
                 rand = 0;
                 GameManger.PlaySound("tuke");
-                Thread.Sleep(100);
                 if (transform.position.x <= -2.18f)
                 {
                     mouseison = 1;
@@ -96,28 +93,24 @@ public class MagenetDoteUser : MonoBehaviour
         if(transform.position.x > 3f)
         {
             GameManger.PlaySound("gone");
-            Thread.Sleep(1000);
             FindObjectOfType<GameManger>().EndGame();
             cscore = 0;
         }
         else if (transform.position.x < -3f)
         {
             GameManger.PlaySound("gone");
-            Thread.Sleep(1000);
             FindObjectOfType<GameManger>().EndGame();
             cscore = 0;
         }
         else if (transform.position.y > 5.5f)
         {
             GameManger.PlaySound("gone");
-            Thread.Sleep(1000);
             FindObjectOfType<GameManger>().EndGame();
             cscore = 0;
         }
         else if (transform.position.y < -5.5f)
         {
             GameManger.PlaySound("gone");
-            Thread.Sleep(1000);
             FindObjectOfType<GameManger>().EndGame();
             cscore = 0;
         }

@@ -47,8 +47,9 @@ public class pauseMenu : MonoBehaviour
 
     public void Menu()
     {
-        // Time scale persists across scene loads, so it is restored before leaving.
+        // Time scale and the paused flag persist across scene loads, so both are restored before leaving.
         Time.timeScale = 1f;
+        GameIsPaused = false;
         SceneManager.LoadScene("start menu");
     }
 

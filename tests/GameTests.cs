@@ -135,7 +135,9 @@ public class GameTests
     {
         var dot = Object.FindObjectOfType<MagenetDoteUser>();
         var body = dot.GetComponent<Rigidbody2D>();
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         Press(KeyCode.Mouse0);
+        Assert.True(clock.ElapsedMilliseconds < 100);
         Assert.Equal(-15f, body.velocity.x);
         Assert.Equal(new[] { "tuke" }, AudioSource.played);
         Press(KeyCode.Mouse0);
@@ -171,7 +173,9 @@ public class GameTests
         var dot = Object.FindObjectOfType<MagenetDoteUser>();
         Press(KeyCode.Mouse0);
         Bounce(dot);
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         Wait(1);
+        Assert.True(clock.ElapsedMilliseconds < 1000);
         var next = Object.FindObjectOfType<MagenetDoteUser>();
         Assert.Equal(new[] { "tuke", "tuke", "gone" }, AudioSource.played);
         Assert.Equal(0, MagenetDoteUser.cscore);
