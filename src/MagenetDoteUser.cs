@@ -25,7 +25,6 @@ public class MagenetDoteUser : MonoBehaviour
 	// Update is called once per frame
 	void Update()
     {
-        float move = Input.GetAxis("Horizontal");
         highscoreText.text = "High : " + PlayerPrefs.GetInt("highscore").ToString();
         mouseison = 0;
         if (Input.GetMouseButtonDown(0))

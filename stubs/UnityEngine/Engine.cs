@@ -145,9 +145,6 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
-
-        /// <summary>This host has no axis.</summary>
-        public static float GetAxis(string axisName) => 0;
     }
 
     /// <summary>Kept in a file in the working folder, so that they outlast the program.</summary>
