@@ -57,7 +57,6 @@ public class MagenetDoteUser : MonoBehaviour
         }
         if (mouseison == 1)
         {
-            scoreText.text = string.Empty + score;
             // Each side reached adds 10, so 5 sides give 50.
             score = score + 10;
             scoreText.text = score.ToString();
