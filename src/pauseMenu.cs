@@ -12,7 +12,7 @@ public class pauseMenu : MonoBehaviour
     public GameObject pauseMenuUI;
     public Text score;
     public Text highscore;
-    private bool mutebutten;
+    private bool muted;
     public Text mutetext;
 
     void Update()
@@ -55,15 +55,15 @@ public class pauseMenu : MonoBehaviour
 
     public void mute()
     {
-        if (mutebutten == false)
+        if (muted == false)
         {
-            mutebutten = true;
+            muted = true;
             // Pauses all audio, not a single source.
             AudioListener.pause = true;
         }
         else
         {
-            mutebutten = false;
+            muted = false;
             AudioListener.pause = false;
         }
     }
